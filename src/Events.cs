@@ -52,8 +52,6 @@ public class Events : MonoBehaviour
 
     void PowerManagement(string power){
 
-        // Names with no case here, such as "Precipitation" or "Plante", pick nothing, so that roll
-        // passes with no event.
         switch(power){
 
             case("Volcan"):

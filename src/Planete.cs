@@ -9,7 +9,8 @@ using UnityEngine;
 public class Planete : MonoBehaviour
 {
     /// <summary>
-    /// Stage 1 to 5; each stage adds one indicator to drift, lose checks and the event pool.
+    /// Stage 1 to 5; each stage adds one indicator to drift and lose checks, and its powers to the
+    /// event pool.
     /// </summary>
     public int etat = 1;
     public float temperature;
@@ -158,29 +159,29 @@ public class Planete : MonoBehaviour
             if(temperature >= 45 && temperature <=55 && atmosphere >= 45 && atmosphere <=55){
                 etat = 2;
                 dieu.manaMax+=2;
-            	// These names are not handled by Events, so they add nothing rolled as an event.
-            	powers.Add("Precipitation");
+                powers.Add("Pluie");
+                powers.Add("Secheresse");
             }
         }
         else if(etat == 2){
             if(temperature >= 45 && temperature <= 55 && atmosphere >= 45 && atmosphere <=55 && precipitation >=45 && precipitation <=55){
                 etat = 3;
                 dieu.manaMax+=2;
-            	powers.Add("Plante");
+                powers.Add("Soleil");
             }
         }
         else if(etat == 3){
             if(temperature >= 45 && temperature <= 55 && atmosphere >= 45 && atmosphere <=55 && precipitation >=45 && precipitation <=55 && plante>=45 && plante <=55){
                 etat = 4;
                 dieu.manaMax+=2;
-                powers.Add("Animaux");
+                powers.Add("Virus");
+                powers.Add("Reproduction");
             }
         }
         else if(etat == 4){
             if(temperature >= 45 && temperature <= 55 && atmosphere >= 45 && atmosphere <=55 && precipitation >=45 && precipitation <=55 && plante>=45 && plante <=55 && animaux>=45 && animaux <=55){
                 etat = 5;
                 dieu.manaMax+=2;
-                powers.Add("Population");
                 // Meteorite joins the random event pool here, not just the player's buttons.
                 powers.Add("Meteorite");
             }

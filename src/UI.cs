@@ -23,7 +23,6 @@ public class UI : MonoBehaviour
     {   
         
         
-        // Read once, so the mana bar keeps the starting maximum even after stages raise manaMax.
         slider_mana.maxValue = GetComponent<Dieu>().manaMax;
         planete = GetComponent<Planete>();
         // Indicators and buttons for locked stages start hidden.
@@ -48,6 +47,7 @@ public class UI : MonoBehaviour
         slider_plante.value = planete.plante;
         slider_humidite.value = planete.precipitation;
         slider_animaux.value = planete.animaux;
+        slider_mana.maxValue = GetComponent<Dieu>().manaMax;
         slider_mana.value = GetComponent<Dieu>().mana;
         activeIndicateur();
 
