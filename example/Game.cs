@@ -54,19 +54,19 @@ public static class Game
         g.AddComponent<Animation>().clip = clip;
     }
 
-    static GameObject Effect(string name, GameObject parent = null)
+    static GameObject Effect(GameObject g, bool playOnAwake = false)
     {
-        GameObject g = parent == null ? Engine.Prefab(name) : Make(name, parent);
-        g.AddComponent<ParticleSystem>().playOnAwake = parent == null && name == "Explosion";
+        g.AddComponent<ParticleSystem>().playOnAwake = playOnAwake;
         return g;
     }
 
     /// <summary>A power's event: its clip calls the handler of that name, then DestroyEvent.</summary>
     static GameObject EventPrefab(string power)
     {
-        GameObject prefab = power == "Volcan" || power == "Reproduction" ? Effect(power) : Engine.Prefab(power);
+        GameObject prefab = Engine.Prefab(power);
+        if (power == "Volcan" || power == "Reproduction") Effect(prefab);
         prefab.AddComponent<AnimationEvents>();
-        if (power == "Meteorite") Effect("Impact", prefab);
+        if (power == "Meteorite") Effect(Make("Impact", prefab));
         if (power == "Eclipse")
         {
             GameObject shadow = Make("Shadow", prefab);
@@ -161,7 +161,7 @@ public static class Game
 
     static void End()
     {
-        GameObject explosion = Effect("Explosion");
+        GameObject explosion = Effect(Engine.Prefab("Explosion"), true);
         GameObject planet = Make("Planet");
         planet.AddComponent<SpriteRenderer>().sprite = new Sprite("normal");
         planet.AddComponent<CircleCollider2D>();
