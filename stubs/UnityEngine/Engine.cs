@@ -60,8 +60,8 @@ namespace UnityEngine
             if (sceneToLoad is int index) Load(index);
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
-            List<GameObject> shown = All().Where(g => g.activeInHierarchy).ToList();
-            List<MonoBehaviour> behaviours = shown.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
+            List<Component> shown = All().Where(g => g.activeInHierarchy).SelectMany(g => g.components).ToList();
+            List<MonoBehaviour> behaviours = shown.OfType<MonoBehaviour>().ToList();
             foreach (MonoBehaviour b in behaviours.Where(b => !b.started))
             {
                 b.started = true;
@@ -69,7 +69,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour b in behaviours) Call(b, "Update");
             foreach (Routine r in routines.ToList().Where(r => Time.time >= r.at)) Advance(r);
-            foreach (Animation a in shown.SelectMany(g => g.components).OfType<Animation>())
+            foreach (Animation a in shown.OfType<Animation>())
             {
                 a.played += Time.deltaTime;
                 while (a.next < a.clip.events.Count && a.clip.events[a.next].time <= a.played)
