@@ -100,7 +100,7 @@ public class PlaneteState : MonoBehaviour
         }
 
 
-        else if(planete_script.temperature < 80 && planete_script.temperature > 20 && planete_script.atmosphere < 80 && planete_script.population < 80 && planete_script.animaux < 80 && planete_script.plante < 80 && planete_script.precipitation < 80)
+        else if(planete_script.temperature < 80 && planete_script.temperature >= 20 && planete_script.atmosphere < 80 && planete_script.population < 80 && planete_script.animaux < 80 && planete_script.plante < 80 && planete_script.precipitation < 80)
         {
             if(etat != "normal")
             {

@@ -18,7 +18,7 @@ public class Spawn : MonoBehaviour
         for(int i = 0; i < number; i++){
             // A uniform random radius packs points nearer the centre than the edge.
             Vector2 pos = RandomCircle(planet_position, Random.Range(0f, planet_radius));
-            Quaternion rot = new Quaternion(0, 0, 0, 0);
+            Quaternion rot = Quaternion.identity;
             Instantiate(prefab, pos, rot);
         }
 
@@ -27,7 +27,7 @@ public class Spawn : MonoBehaviour
     public void playAnnimation(Vector2 planet_position, float planet_radius, GameObject prefab){
 
             Vector2 pos = RandomCircle(planet_position, Random.Range(0f, planet_radius));
-            Quaternion rot = new Quaternion(0, 0, 0, 0);
+            Quaternion rot = Quaternion.identity;
             // Each copy is removed after two seconds.
             Destroy(Instantiate(prefab, pos, rot), 2);
 

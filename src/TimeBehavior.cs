@@ -60,12 +60,13 @@ public class TimeBehavior : MonoBehaviour
     public void Accelerate(){
         CheckStop();
 
-        // Cycles 1 to 2 to 4 and back to 2; the toggle shows on only at speed 2.
-        if(current_acceleration == 1){
+        // Cycles 1 to 2 to 4 and back to 2; a slowed 0.5 goes to 2 and 3 to 4. The toggle shows on
+        // only at speed 2.
+        if(current_acceleration <= 1){
             button_accelerate.isOn = true;
             current_acceleration = 2;
         }
-        else if(current_acceleration == 2){
+        else if(current_acceleration < 4){
             button_accelerate.isOn = false;
             current_acceleration = 4;
         }

@@ -256,6 +256,13 @@ public class GameTests
             Game.Click("Slow");
             Assert.Equal(speed, Find<TextMeshProUGUI>("Speed").text);
         }
+        // Accelerate from a slowed speed goes up: 0.5 to 2, 3 to 4.
+        foreach (var (clicks, speed) in new[] { (new string[0], 2f), (new[] { "x4", "Slow" }, 4f) })
+        {
+            foreach (string click in clicks) Game.Click(click);
+            Game.Click("Accelerate");
+            Assert.Equal(speed, Time.timeScale);
+        }
         Game.Click("x4");
         Game.Click("Pause");
         Game.Click("Pause");
