@@ -51,7 +51,7 @@ public class Planete : MonoBehaviour
 
     Spawn spawn;
     /// <summary>
-    /// Balance band; checkEtat repeats 45 and 55 as literals, so both must change together.
+    /// Balance band that checkEtat tests each active indicator against.
     /// </summary>
     public const int INDICATEUR_MIN = 45;
     public const int INDICATEUR_MAX = 55;
@@ -151,12 +151,12 @@ public class Planete : MonoBehaviour
     }
 
     /// <summary>
-    /// Only one stage is gained per frame; all indicators active so far must lie in the 45 to 55
-    /// band.
+    /// Only one stage is gained per frame; all indicators active so far must lie in the
+    /// INDICATEUR_MIN to INDICATEUR_MAX band.
     /// </summary>
     public void checkEtat(){
         if(etat == 1){
-            if(temperature >= 45 && temperature <=55 && atmosphere >= 45 && atmosphere <=55){
+            if(temperature >= INDICATEUR_MIN && temperature <=INDICATEUR_MAX && atmosphere >= INDICATEUR_MIN && atmosphere <=INDICATEUR_MAX){
                 etat = 2;
                 dieu.manaMax+=2;
                 powers.Add("Pluie");
@@ -164,14 +164,14 @@ public class Planete : MonoBehaviour
             }
         }
         else if(etat == 2){
-            if(temperature >= 45 && temperature <= 55 && atmosphere >= 45 && atmosphere <=55 && precipitation >=45 && precipitation <=55){
+            if(temperature >= INDICATEUR_MIN && temperature <= INDICATEUR_MAX && atmosphere >= INDICATEUR_MIN && atmosphere <=INDICATEUR_MAX && precipitation >=INDICATEUR_MIN && precipitation <=INDICATEUR_MAX){
                 etat = 3;
                 dieu.manaMax+=2;
                 powers.Add("Soleil");
             }
         }
         else if(etat == 3){
-            if(temperature >= 45 && temperature <= 55 && atmosphere >= 45 && atmosphere <=55 && precipitation >=45 && precipitation <=55 && plante>=45 && plante <=55){
+            if(temperature >= INDICATEUR_MIN && temperature <= INDICATEUR_MAX && atmosphere >= INDICATEUR_MIN && atmosphere <=INDICATEUR_MAX && precipitation >=INDICATEUR_MIN && precipitation <=INDICATEUR_MAX && plante>=INDICATEUR_MIN && plante <=INDICATEUR_MAX){
                 etat = 4;
                 dieu.manaMax+=2;
                 powers.Add("Virus");
@@ -179,7 +179,7 @@ public class Planete : MonoBehaviour
             }
         }
         else if(etat == 4){
-            if(temperature >= 45 && temperature <= 55 && atmosphere >= 45 && atmosphere <=55 && precipitation >=45 && precipitation <=55 && plante>=45 && plante <=55 && animaux>=45 && animaux <=55){
+            if(temperature >= INDICATEUR_MIN && temperature <= INDICATEUR_MAX && atmosphere >= INDICATEUR_MIN && atmosphere <=INDICATEUR_MAX && precipitation >=INDICATEUR_MIN && precipitation <=INDICATEUR_MAX && plante>=INDICATEUR_MIN && plante <=INDICATEUR_MAX && animaux>=INDICATEUR_MIN && animaux <=INDICATEUR_MAX){
                 etat = 5;
                 dieu.manaMax+=2;
                 // Meteorite joins the random event pool here, not just the player's buttons.
